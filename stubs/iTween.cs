@@ -71,6 +71,7 @@ public class iTween : MonoBehaviour {
 			to = new Vector3(Number("x", to.x, args), Number("y", to.y, args), to.z);
 		} else if (kind == "punch") {
 			to = new Vector3(Number("x", 0f, args), Number("y", 0f, args), 0f);
+			lastPunch = new Vector3(1f, 1f, 1f);
 		} else {
 			from = new Vector3(Number("from", 0f, args), 0f, 0f);
 			to = new Vector3(Number("to", 0f, args), 0f, 0f);
@@ -89,10 +90,10 @@ public class iTween : MonoBehaviour {
 		} else if (kind == "move") {
 			transform.position = value;
 		} else if (kind == "punch") {
-			//Swings out and settles back, added on top of the scale the object has
+			//Swings out and settles back, in proportion to the scale the object has
 			float swing = MathF.Sin(t * 4f * MathF.PI) * (1f - t);
-			Vector3 punch = new Vector3(to.x * swing, to.y * swing, 0f);
-			transform.localScale = new Vector3(transform.localScale.x + punch.x - lastPunch.x, transform.localScale.y + punch.y - lastPunch.y, transform.localScale.z);
+			Vector3 punch = new Vector3(1f + to.x * swing, 1f + to.y * swing, 1f);
+			transform.localScale = new Vector3(transform.localScale.x * punch.x / lastPunch.x, transform.localScale.y * punch.y / lastPunch.y, transform.localScale.z);
 			lastPunch = punch;
 		} else {
 			GameObject target = (GameObject)args["onupdatetarget"] ?? gameObject;

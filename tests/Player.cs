@@ -24,12 +24,12 @@ public class Player {
 		return lines.All(Program.Run);
 	}
 
-	//The object's line in `show`, or null when it is not shown
+	//The object's line in `show` (the newest, for copies of a prefab), or null when it is not shown
 	public string Shown (string name) {
 		int start = output.GetStringBuilder().Length;
 		Program.Run("show");
 		string shown = output.ToString().Substring(start);
-		return shown.Split('\n').FirstOrDefault(l => l.StartsWith(name + " ("));
+		return shown.Split('\n').LastOrDefault(l => l.StartsWith(name + " ("));
 	}
 
 	public static T Find<T> (string name) where T : Component {
