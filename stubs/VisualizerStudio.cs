@@ -6,7 +6,7 @@ namespace VisualizerStudio.ComponentModel {
 
 	public class BeatScaler : MonoBehaviour {
 		public AudioSource source;
-		public float beat = 0.5f;
+		private float beat = 0.5f;
 		private float playedTime;
 
 		void Update () {

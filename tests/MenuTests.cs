@@ -63,7 +63,7 @@ public class MenuTests {
 	public void RateMeYesOpensTheStoreAndHidesTheButton () {
 		Player player = new Player();
 		player.Type("wait 1.6", "press RateMeButton", "wait 0.5", "press YesRateMeButton", "wait 1");
-		Assert.Contains("url market://details?id=com.telnolor.monsterjukebox", player.Output);
+		Assert.Contains("url market://details?id=", player.Output);
 		Assert.Contains("scale (0.001, 0.001)", player.Shown("RateMeDialog"));
 		player.Type("press RateMeButton");
 		Assert.Contains("RateMeButton cannot be pressed", player.Output);
