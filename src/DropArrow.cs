@@ -10,14 +10,17 @@ public class DropArrow : MonoBehaviour {
 
 	public Direction ArrowDirection = Direction.Right;
 
+	//The lane hit objects RightArrow, DownArrow, UpArrow and LeftArrow hold the zones
+	private BoxCollider2D zone;
+
 	// Use this for initialization
 	void Start () {
+		zone = GameObject.Find(ArrowDirection.ToString()+"Arrow").GetComponent<BoxCollider2D>();
 	}
 
 	// Update is called once per frame
 	void Update () {
 		//An arrow that falls below its hit zone untapped is a miss
-		BoxCollider2D zone = GetHitZone();
 		if(gameObject.transform.position.y < zone.transform.position.y + zone.offset.y - zone.size.y/2)
 		{
 			DestoyArrow();
@@ -33,7 +36,6 @@ public class DropArrow : MonoBehaviour {
 	//Report a good or bad move to the game by arrow type 1 to 4 and remove the arrow
 	public void DestoyArrow()
 	{
-		BoxCollider2D zone = GetHitZone();
 		Vector2 center = (Vector2)zone.transform.position + zone.offset;
 		Vector2 position = gameObject.transform.position;
 		bool isGood = Mathf.Abs(position.x - center.x) <= zone.size.x/2 && Mathf.Abs(position.y - center.y) <= zone.size.y/2;
@@ -41,11 +43,5 @@ public class DropArrow : MonoBehaviour {
 		enabled = false;
 		GameObject.Find("TheGame").GetComponent<GameSceneScript>().AddBadge((int)ArrowDirection+1, isGood);
 		Destroy(gameObject);
-	}
-
-	//The lane hit objects RightArrow, DownArrow, UpArrow and LeftArrow hold the zones
-	private BoxCollider2D GetHitZone()
-	{
-		return GameObject.Find(ArrowDirection.ToString()+"Arrow").GetComponent<BoxCollider2D>();
 	}
 }
