@@ -34,6 +34,9 @@ public  class LightiningEffect : MonoBehaviour
         // Stored because the delayed steps read it. Only its red, green and blue are used; each
         // bolt sets its own alpha.
         currentColor = lightColor;
+        //a call during a running sequence restarts it from the first bolt
+        CancelInvoke("AnimateNextLigtining");
+        currentLighting = 1;
         AnimateNextLigtining();
         //show UI once lighning effect will start
         gameObject.SetActive(true);

@@ -47,6 +47,8 @@ public class MainSceneScript : MonoBehaviour {
 	/// selection.
 	/// </summary>
 	private bool isRateMeShow = false;
+	//Set once the song list is shown; input stays closed from then on
+	private bool isSongListShown = false;
 	[SerializeField]
 	private AudioClip PushToPlaySFX;
 
@@ -140,7 +142,8 @@ public class MainSceneScript : MonoBehaviour {
 	//Scene is ready to receive input events
 	private void SceneIsReady()
 	{
-		isTransitionOver = true;
+		//Not while the quit dialog is up (No opens input then) or once the song list is shown
+		isTransitionOver = !QuitDialog.activeSelf && !isSongListShown;
 		// The flag is written on the first run only, so the interstitial never appears on the very
 		// first launch.
 		if(PlayerPrefs.GetString("isSecondStart")=="true"){
@@ -237,6 +240,7 @@ public class MainSceneScript : MonoBehaviour {
 	{
 		// Cleared first so no further screen tap can run selection again.
 		isTransitionOver = false;
+		isSongListShown = true;
 		// Looping punches must be stopped before the scale-out, or they keep fighting the new
 		// tween.
 		iTween.Stop(GameLogo);
@@ -455,13 +459,13 @@ public class MainSceneScript : MonoBehaviour {
 		SongButton_3.GetComponent<tk2dButton>().enabled = true;
 		SongButton_4.GetComponent<tk2dButton>().enabled = true;
 		SongButton_5.GetComponent<tk2dButton>().enabled = true;
-		RateMeButton.GetComponent<tk2dButton>().enabled = true;
+		RateMeButton.GetComponent<tk2dButton>().enabled = !isSongListShown;
 		TutorialButton.GetComponent<tk2dButton>().enabled = true;
 	}
 
 	//Transition over no press
 	private void TransitionOverSetTrue()
 	{
-		isTransitionOver = true;
+		isTransitionOver = !isSongListShown;
 	}
 }

@@ -122,6 +122,12 @@ public class GameTests {
 		player.Type("wait 0.7");
 		Assert.Contains("colour (0.86, 0.43, 0, 1)", player.Shown("Lightining_05"));
 		Assert.Contains("scale (1.5, 1.5)", player.Shown("PerfectLabel"));
+		//A flash during a running one starts again from the first bolt
+		LightiningEffect lightning = Player.Find<LightiningEffect>("LightiningGroup");
+		lightning.AnimateAllGroup(new Color(0, 0, 1, 1));
+		player.Type("wait 0.3");
+		lightning.AnimateAllGroup(new Color(1, 0, 0, 1));
+		Assert.Contains("colour (1, 0, 0, 0.6)", player.Shown("Lightining_01"));
 	}
 
 	[Fact]

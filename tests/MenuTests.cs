@@ -81,6 +81,12 @@ public class MenuTests {
 		Assert.Null(player.Shown("QuitDialog"));
 		player.Type("press RateMeButton", "wait 0.5");
 		Assert.Contains("scale (2, 2)", player.Shown("RateMeDialog"));
+		//Opened before the menu is ready, the dialog still swallows taps; No after the pick keeps the song list
+		player = new Player();
+		player.Type("wait 1", "key Escape", "wait 1", "tap 360 600", "wait 1.5");
+		Assert.DoesNotContain("sound PushToPlaySFX", player.Output);
+		player.Type("press NoQuitButton", "wait 0.2", "tap 360 600", "wait 1.5", "key Escape", "wait 0.3", "press NoQuitButton", "wait 0.2", "tap 360 600");
+		Assert.Equal(1, player.Output.Split("sound PushToPlaySFX").Length - 1);
 	}
 
 	[Fact]
