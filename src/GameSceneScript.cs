@@ -281,11 +281,11 @@ public class GameSceneScript : MonoBehaviour {
 		// round that adds up to 3 units.
 		ColliderIndicator.transform.position = new Vector2(ColliderIndicator.transform.position.x, ColliderIndicator.transform.position.y - 0.025f);
 		// All four colliders take the right collider's offset, so they stay level with each other.
-		float RighCollidertY = RightArrow.GetComponent<BoxCollider2D>().offset.y;
-		RightArrow.GetComponent<BoxCollider2D>().offset = new Vector2(0, RighCollidertY - 0.025f);
-		DownArrow.GetComponent<BoxCollider2D>().offset = new Vector2(0, RighCollidertY - 0.025f);
-		UpArrow.GetComponent<BoxCollider2D>().offset = new Vector2(0, RighCollidertY - 0.025f);
-		LeftArrow.GetComponent<BoxCollider2D>().offset = new Vector2(0, RighCollidertY - 0.025f);
+		float rightColliderY = RightArrow.GetComponent<BoxCollider2D>().offset.y;
+		RightArrow.GetComponent<BoxCollider2D>().offset = new Vector2(0, rightColliderY - 0.025f);
+		DownArrow.GetComponent<BoxCollider2D>().offset = new Vector2(0, rightColliderY - 0.025f);
+		UpArrow.GetComponent<BoxCollider2D>().offset = new Vector2(0, rightColliderY - 0.025f);
+		LeftArrow.GetComponent<BoxCollider2D>().offset = new Vector2(0, rightColliderY - 0.025f);
 
 		if (roundSeconds == 10) {
 			TimerLabel.GetComponent<tk2dTextMesh>().color = new Color(1, 1, 1, 0.5f);
