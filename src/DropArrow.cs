@@ -23,7 +23,7 @@ public class DropArrow : MonoBehaviour {
 		//An arrow that falls below its hit zone untapped is a miss
 		if(gameObject.transform.position.y < zone.transform.position.y + zone.offset.y - zone.size.y/2)
 		{
-			DestoyArrow();
+			DestroyArrow();
 		}
 	}
 
@@ -34,7 +34,7 @@ public class DropArrow : MonoBehaviour {
 	}
 
 	//Report a good or bad move to the game by arrow type 1 to 4 and remove the arrow
-	public void DestoyArrow()
+	public void DestroyArrow()
 	{
 		Vector2 center = (Vector2)zone.transform.position + zone.offset;
 		Vector2 position = gameObject.transform.position;

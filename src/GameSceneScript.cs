@@ -440,7 +440,7 @@ public class GameSceneScript : MonoBehaviour {
 		foreach (GameObject currentArrow in allArrows) {
 			if (currentArrow) {
 				if (currentArrow.GetComponent<DropArrow>().ArrowDirection == DropArrow.Direction.Right) {
-					currentArrow.GetComponent<DropArrow>().DestoyArrow();
+					currentArrow.GetComponent<DropArrow>().DestroyArrow();
 					break;
 				}
 			}
@@ -455,7 +455,7 @@ public class GameSceneScript : MonoBehaviour {
 		foreach (GameObject currentArrow in allArrows) {
 			if (currentArrow) {
 				if (currentArrow.GetComponent<DropArrow>().ArrowDirection == DropArrow.Direction.Down) {
-					currentArrow.GetComponent<DropArrow>().DestoyArrow();
+					currentArrow.GetComponent<DropArrow>().DestroyArrow();
 					break;
 				}
 			}
@@ -470,7 +470,7 @@ public class GameSceneScript : MonoBehaviour {
 		foreach (GameObject currentArrow in allArrows) {
 			if (currentArrow) {
 				if (currentArrow.GetComponent<DropArrow>().ArrowDirection == DropArrow.Direction.Up) {
-					currentArrow.GetComponent<DropArrow>().DestoyArrow();
+					currentArrow.GetComponent<DropArrow>().DestroyArrow();
 					break;
 				}
 			}
@@ -485,7 +485,7 @@ public class GameSceneScript : MonoBehaviour {
 		foreach (GameObject currentArrow in allArrows) {
 			if (currentArrow) {
 				if (currentArrow.GetComponent<DropArrow>().ArrowDirection == DropArrow.Direction.Left) {
-					currentArrow.GetComponent<DropArrow>().DestoyArrow();
+					currentArrow.GetComponent<DropArrow>().DestroyArrow();
 					break;
 				}
 			}
