@@ -754,7 +754,7 @@ public class GameSceneScript : MonoBehaviour {
 		SongOwner.GetComponent<AudioSource>().UnPause();
 	}
 
-	private void ShowTranistion(string sceneName) {
+	private void ShowTransition(string sceneName) {
 		// Restored first because time scale is global and carries over into the newly loaded
 		// scene.
 		Time.timeScale = 1;
