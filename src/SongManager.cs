@@ -16,7 +16,7 @@ public class SongManager : MonoBehaviour {
 	private string currentSongName = "XToFly";
 
 	//Audio volume
-	private float audioVelume = 1f;
+	private float audioVolume = 1f;
 
 
 	// Use this for initialization
