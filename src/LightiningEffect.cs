@@ -35,13 +35,13 @@ public  class LightiningEffect : MonoBehaviour
         // bolt sets its own alpha.
         currentColor = lightColor;
         //a call during a running sequence restarts it from the first bolt
-        CancelInvoke("AnimateNextLigtining");
+        CancelInvoke("AnimateNextLightning");
         currentLighting = 1;
-        AnimateNextLigtining();
+        AnimateNextLightning();
         //show UI once lighning effect will start
         gameObject.SetActive(true);
     }
-    private void AnimateNextLigtining()
+    private void AnimateNextLightning()
     {
         // Bolt n gets alpha 0.5 + 0.1n, so 0.6 for the first up to 1 for the fifth. Odd bolts play
         // clip lightining_1 and even ones lightining_2.
@@ -74,7 +74,7 @@ public  class LightiningEffect : MonoBehaviour
         {
             // The method is named by string, so renaming it stops the chain without a compile
             // error. Bolt 1 plays at once and bolt 5 at 0.6 s (4 × 0.15).
-            Invoke("AnimateNextLigtining", 0.15f);// due to recursion every 0.15f its continue the effect upto five iteration and goes to else block in its next iteration
+            Invoke("AnimateNextLightning", 0.15f);// due to recursion every 0.15f its continue the effect upto five iteration and goes to else block in its next iteration
         }
         else//no: reset so the effect starts again from the first lightning
         {
