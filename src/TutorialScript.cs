@@ -156,12 +156,12 @@ public class TutorialScript : MonoBehaviour {
 
 		// Everything is hidden by 0.7 s (0.45 s plus 0.25 s). The sound plays at 1.35 s, before
 		// the panel opens at 1.55 s.
-		Invoke("PlayTutorilIsOverSFX",1.35f);
+		Invoke("PlayTutorialIsOverSFX",1.35f);
 		Invoke("TutorialIsOver",1.55f);
 
 	}
 
-	void PlayTutorilIsOverSFX() {
+	void PlayTutorialIsOverSFX() {
 
 		GetComponent<AudioSource>().PlayOneShot(TutorialIsOverSFX);
 
